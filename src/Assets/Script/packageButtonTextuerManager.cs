@@ -1,0 +1,34 @@
+using UnityEngine;
+using System.Collections.Generic;
+using UnityEngine.UI;
+
+
+
+public class packageButtonTextuerManager : MonoBehaviour {
+	public List<packagebuttonmanager> buttonslist;
+	public Text [] textlist;
+	public int startingnumber;
+	// Use this for initialization
+	void Awake () {
+		foreach(Transform t in transform){
+			buttonslist.Add(t.GetComponent<packagebuttonmanager>());
+			t.transform.name = startingnumber.ToString();
+			startingnumber++;
+		}
+
+	}
+
+	void OnEnable () {
+		updatetextuers();
+	}
+
+	public void updatetextuers(){
+		for(int i = 0 ; i < buttonslist.Count ;i ++){
+			int inumber = int.Parse(buttonslist[i].gameObject.name);
+			if(inumber < LevelManager.PACKAGEARRAY.Count){
+				Package package = LevelManager.PACKAGEARRAY[inumber];
+				buttonslist[i].gameObject.GetComponent<packagebuttonmanager>().setsettings(package);
+			}
+		}
+	}
+}
