@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Xml.Linq;
 
 // Runs the player as its users do, with a data folder of the test's own, and gives what it printed.
 class GamePlayer
@@ -11,6 +12,10 @@ class GamePlayer
 	public readonly string data = Path.Combine(Path.GetTempPath(), "tilepath-" + Guid.NewGuid().ToString("N"));
 
 	public string SaveFile => File.ReadAllText(Path.Combine(data, "Edit.txt"));
+
+	public XElement Package(int package) => XDocument.Parse(SaveFile).Root.Elements("package").ElementAt(package);
+
+	public XElement Level(int package, int level) => Package(package).Elements("level").ElementAt(level);
 
 	public void Save(Func<string, string> edit) => File.WriteAllText(Path.Combine(data, "Edit.txt"), edit(SaveFile));
 
