@@ -128,12 +128,12 @@ static class Program
 		if (grid && grid.blocks != null)
 		{
 			for (int row = 0; row < grid.blocks.GetLength(0); row++)
-				Console.WriteLine(string.Join(" ", Enumerable.Range(0, grid.blocks.GetLength(1)).Select(column => Cell(grid.blocks[row, column]))));
+				Console.WriteLine(string.Join(" ", Enumerable.Range(0, grid.blocks.GetLength(1)).Select(column => Cell(grid.blocks[row, column]))).TrimEnd());
 		}
 		else if (editor && editor.rows > 0)
 		{
 			for (int row = 0; row * editor.rows < editor.blocks.Count; row++)
-				Console.WriteLine(string.Join(" ", editor.blocks.Skip(row * editor.rows).Take(editor.rows).Select(Cell)));
+				Console.WriteLine(string.Join(" ", editor.blocks.Skip(row * editor.rows).Take(editor.rows).Select(Cell)).TrimEnd());
 		}
 	}
 
