@@ -55,13 +55,14 @@ public class MenuTests
 	[Fact]
 	public void PackagesOpenTheirLevelsAndLockedOnesStayShut()
 	{
-		var shows = GamePlayer.Shows(player.Run("click Play\nwait 1\ntap 1\nwait 1\nshow\nswipe 0 Left\nwait 2\nshow\ntap 0\nwait 1\nshow\n"));
+		var shows = GamePlayer.Shows(player.Run("click Play\nwait 1\ntap 1\nwait 1\nshow\nswipe 0 Left\nwait 2\nshow\nflick 0 Right\nwait 2\nshow\ntap 0\nwait 1\nshow\n"));
 		Assert.Contains("panels: Levels, Packages\n", shows[0]);
 		Assert.Contains("Pages at x=1080", shows[0]);
 		Assert.Contains("Pages at x=0", shows[1]);
-		Assert.Contains("panels: Levels, Level\n", shows[2]);
-		Assert.Contains("1/Open: 1", shows[2]);
-		Assert.Contains("2/Locked: locked", shows[2]);
+		Assert.Contains("Pages at x=1080", shows[2]);
+		Assert.Contains("panels: Levels, Level\n", shows[3]);
+		Assert.Contains("1/Open: 1", shows[3]);
+		Assert.Contains("2/Locked: locked", shows[3]);
 	}
 
 	[Fact]

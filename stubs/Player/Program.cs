@@ -47,13 +47,14 @@ static class Program
 				break;
 			case "tap":
 			case "swipe":
+			case "flick":
 				var target = Find(name);
 				if (target == null)
 				{
 					Console.WriteLine("nothing named " + name);
 					break;
 				}
-				Drag(target, words[0] == "tap" ? "" : words[2]);
+				Drag(target, words[0] == "tap" ? "" : words[2], words[0] == "flick");
 				break;
 			case "key":
 				Input.SetKey(Enum.Parse<KeyCode>(name));
@@ -86,8 +87,9 @@ static class Program
 		return Engine.SceneObjects().FirstOrDefault(go => go.name == name);
 	}
 
-	// Button 0 goes down on the object's screen point, moves 100 pixels toward the direction, then goes up.
-	static void Drag(GameObject target, string direction)
+	// Button 0 goes down on the object's screen point, moves 100 pixels toward the direction, then goes up;
+	// a fast one jumps the 100 pixels in the frame it goes up.
+	static void Drag(GameObject target, string direction, bool fast)
 	{
 		var start = target.transform.position;
 		var step = direction switch
@@ -100,7 +102,7 @@ static class Program
 		};
 		Input.SetMouse(start, true, false);
 		Engine.Frame();
-		for (int i = 1; i <= 5 && step.magnitude > 0; i++)
+		for (int i = 1; i <= 5 && step.magnitude > 0 && !fast; i++)
 		{
 			Input.SetMouse(start + step * i, false, false);
 			if (Scenes.drags.TryGetValue(target, out var drag)) Engine.Guard(drag);

@@ -82,18 +82,14 @@ namespace UnityEngine
 
 		public static void Frame()
 		{
-			var behaviours = SceneObjects().SelectMany(go => go.components).OfType<MonoBehaviour>().ToList();
-			foreach (var behaviour in behaviours)
-			{
-				if (!behaviour.started && Alive(behaviour))
-				{
-					behaviour.started = true;
-					Send(behaviour, "Start");
-				}
-			}
+			var behaviours = StartAll();
 			foreach (var behaviour in behaviours)
 			{
 				if (behaviour.started && Alive(behaviour)) Send(behaviour, "Update");
+			}
+			foreach (var behaviour in behaviours)
+			{
+				if (behaviour.started && Alive(behaviour)) Send(behaviour, "LateUpdate");
 			}
 			foreach (var timer in timers.Where(t => t.due <= time).ToList())
 			{
@@ -110,7 +106,23 @@ namespace UnityEngine
 				int index = pendingScene;
 				pendingScene = -1;
 				LoadScene(index);
+				StartAll();
 			}
+		}
+
+		// Start runs before the first input a new scene gets.
+		static List<MonoBehaviour> StartAll()
+		{
+			var behaviours = SceneObjects().SelectMany(go => go.components).OfType<MonoBehaviour>().ToList();
+			foreach (var behaviour in behaviours)
+			{
+				if (!behaviour.started && Alive(behaviour))
+				{
+					behaviour.started = true;
+					Send(behaviour, "Start");
+				}
+			}
+			return behaviours;
 		}
 
 		static bool Alive(Behaviour behaviour) => !behaviour.destroyed && behaviour.isActiveAndEnabled;

@@ -66,6 +66,7 @@ public class LevelManager : MonoBehaviour {
 
 			if(currentpackage+1 < PACKAGEARRAY.Count){
 				PACKAGEARRAY[currentpackage+1].isunlock = true;
+				updateDataBase();
 				levelcompletepanel.transform.GetChild(0).FindChild("PackageComplete").gameObject.SetActive(true);
 			} else {
 				levelcompletepanel.transform.GetChild(0).FindChild("GameCompletetext").gameObject.SetActive(true);
@@ -78,10 +79,10 @@ public class LevelManager : MonoBehaviour {
 			if(GameManager.moves-selectedlevle.target<=0){
 						starrating= 3;
 			}
-			if(GameManager.moves-selectedlevle.target >0 && GameManager.moves-selectedlevle.best <= 1){
+			if(GameManager.moves-selectedlevle.target >0 && GameManager.moves-selectedlevle.target <= 2){
 						starrating = 2;
 				}
-			if(GameManager.moves-selectedlevle.target >2 && GameManager.moves-selectedlevle.best <= 5){
+			if(GameManager.moves-selectedlevle.target >2 && GameManager.moves-selectedlevle.target <= 5){
 						starrating = 1;
 				}
 			if(GameManager.moves-selectedlevle.target >5){

@@ -12,13 +12,17 @@ public class SwipeControls : MonoBehaviour {
 		trackpress ();
 	}
 
+	// The release is taken after every Update, so a swipe that ends in this frame is still given.
+	void LateUpdate () {
+		if (Input.GetMouseButtonUp (0)) {
+			pressed = false;
+		}
+	}
+
 	void trackpress () {
 		if (Input.GetMouseButtonDown (0)) {
 			startpos = Input.mousePosition;
 			pressed = true;
-		}
-		if (Input.GetMouseButtonUp (0)) {
-			pressed = false;
 		}
 	}
 
