@@ -73,13 +73,14 @@ public class LevelTests
 	[Fact]
 	public void MoreMovesThanTheTargetEarnFewerStars()
 	{
-		var show = GamePlayer.Shows(player.Run(GamePlayer.ToLevel1 + "swipe 1,2 Left\nswipe 1,1 Right\n" + SolveLevel1 + "wait 3\nshow\n"))[0];
+		const string InThreeMoves = GamePlayer.ToLevel1 + "swipe 1,2 Left\nswipe 1,1 Right\n" + SolveLevel1 + "wait 3\nshow\n";
+		var show = GamePlayer.Shows(player.Run(InThreeMoves))[0];
 		Assert.Contains("Complete stars: 2", show);
 		Assert.Equal("2", player.Level(0, 0).Element("stars").Value);
 		Assert.Equal("3", player.Level(0, 0).Element("best").Value);
 
 		player.Run(GamePlayer.ToLevel1 + SolveLevel1 + "wait 3\n");
-		show = GamePlayer.Shows(player.Run(GamePlayer.ToLevel1 + "swipe 1,2 Left\nswipe 1,1 Right\n" + SolveLevel1 + "wait 3\nshow\n"))[0];
+		show = GamePlayer.Shows(player.Run(InThreeMoves))[0];
 		Assert.Contains("Complete stars: 2", show);
 		Assert.Equal("3", player.Level(0, 0).Element("stars").Value);
 	}
@@ -89,11 +90,12 @@ public class LevelTests
 	{
 		player.Run("");
 		player.Save(save => save.Replace("<isunlocked>false</isunlocked>\n\t\t\t<placment>start,D", "<isunlocked>true</isunlocked>\n\t\t\t<placment>start,D"));
-		var show = GamePlayer.Shows(player.Run(GamePlayer.ToLevels + "tap 2\nwait 0.5\n" + SolveLevel2 + "wait 5\nshow\n"))[0];
+		const string CompleteLevel2 = GamePlayer.ToLevels + "tap 2\nwait 0.5\n" + SolveLevel2 + "wait 5\n";
+		var show = GamePlayer.Shows(player.Run(CompleteLevel2 + "show\n"))[0];
 		Assert.Contains("Messages/PackageComplete: package complete", show);
 		Assert.DoesNotContain("GameCompletetext", show);
 		Assert.Equal("true", player.Package(1).Element("isunlocked").Value);
-		show = GamePlayer.Shows(player.Run(GamePlayer.ToLevels + "tap 2\nwait 0.5\n" + SolveLevel2 + "wait 5\nclick Next\nshow\n"))[0];
+		show = GamePlayer.Shows(player.Run(CompleteLevel2 + "click Next\nshow\n"))[0];
 		Assert.Contains("scene 0\npanels: Main\n", show);
 	}
 
