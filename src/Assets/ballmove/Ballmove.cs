@@ -458,81 +458,81 @@ public class Database : MonoBehaviour
     void appendupdateinfile(string info, string path)
     {
         List<Package> temppackageslist = new List<Package>();
-        XmlDocument levelDoc1 = new XmlDocument();
-        levelDoc1.XmlResolver = null;
-        levelDoc1.LoadXml(info);
-        XmlNodeList packageslist1 = levelDoc1.GetElementsByTagName("packages");
-        foreach (XmlNode package in packageslist1)
+        XmlDocument updateDoc = new XmlDocument();
+        updateDoc.XmlResolver = null;
+        updateDoc.LoadXml(info);
+        XmlNodeList updatepackageslist = updateDoc.GetElementsByTagName("packages");
+        foreach (XmlNode packagesnode in updatepackageslist)
         {
-            XmlNodeList packagecontent = package.ChildNodes;
-            foreach (XmlNode position in packagecontent)
+            XmlNodeList packagenodes = packagesnode.ChildNodes;
+            foreach (XmlNode packagenode in packagenodes)
             {
-                Package temppacakge = new Package();
-                XmlNodeList poscontent = position.ChildNodes;
-                foreach (XmlNode positioncontent in poscontent)
+                Package temppackage = new Package();
+                XmlNodeList packagefields = packagenode.ChildNodes;
+                foreach (XmlNode packagefield in packagefields)
                 {
-                    if (positioncontent.Name == "level")
+                    if (packagefield.Name == "level")
                     {
                         Level templevel = new Level();
-                        XmlNodeList info1 = positioncontent.ChildNodes;
-                        foreach (XmlNode info11 in info1)
+                        XmlNodeList levelfields = packagefield.ChildNodes;
+                        foreach (XmlNode levelfield in levelfields)
                         {
-                            if (info11.Name == "levelnumber")
+                            if (levelfield.Name == "levelnumber")
                             {
-                                templevel.levelnumber = int.Parse(info11.InnerText);
+                                templevel.levelnumber = int.Parse(levelfield.InnerText);
                             }
-                            if (info11.Name == "stars")
+                            if (levelfield.Name == "stars")
                             {
-                                templevel.stars = int.Parse(info11.InnerText);
+                                templevel.stars = int.Parse(levelfield.InnerText);
                             }
-                            if (info11.Name == "target")
+                            if (levelfield.Name == "target")
                             {
-                                templevel.target = int.Parse(info11.InnerText);
+                                templevel.target = int.Parse(levelfield.InnerText);
                             }
-                            if (info11.Name == "best")
+                            if (levelfield.Name == "best")
                             {
-                                templevel.best = int.Parse(info11.InnerText);
+                                templevel.best = int.Parse(levelfield.InnerText);
                             }
-                            if (info11.Name == "isunlocked")
+                            if (levelfield.Name == "isunlocked")
                             {
-                                templevel.isunlock = bool.Parse(info11.InnerText);
+                                templevel.isunlock = bool.Parse(levelfield.InnerText);
                             }
-                            if (info11.Name == "placment")
+                            if (levelfield.Name == "placment")
                             {
-                                string[] rows1 = info11.InnerText.Split(':');
-                                int length1 = rows1.GetLength(0);
-                                templevel.setsize(length1);
-                                for (int i = 0; i < length1; i++)
+                                string[] rows = levelfield.InnerText.Split(':');
+                                int length = rows.GetLength(0);
+                                templevel.setsize(length);
+                                for (int i = 0; i < length; i++)
                                 {
-                                    string[] columns1 = rows1[i].Split('|');
-                                    for (int j = 0; j < length1; j++)
+                                    string[] columns = rows[i].Split('|');
+                                    for (int j = 0; j < length; j++)
                                     {
-                                        templevel.blockplacment[i, j] = columns1[j];
+                                        templevel.blockplacment[i, j] = columns[j];
                                     }
                                 }
                             }
 
 
                         }
-                        temppacakge.additem(templevel);
+                        temppackage.additem(templevel);
                     }
-                    if (positioncontent.Name == "totalstars")
+                    if (packagefield.Name == "totalstars")
                     {
-                        temppacakge.totalstars = int.Parse(positioncontent.InnerText);
+                        temppackage.totalstars = int.Parse(packagefield.InnerText);
                     }
-                    if (positioncontent.Name == "earnedstars")
+                    if (packagefield.Name == "earnedstars")
                     {
-                        temppacakge.earnedstars = int.Parse(positioncontent.InnerText);
+                        temppackage.earnedstars = int.Parse(packagefield.InnerText);
                     }
-                    if (positioncontent.Name == "isunlocked")
+                    if (packagefield.Name == "isunlocked")
                     {
-                        temppacakge.isunlock=bool.Parse(positioncontent.InnerText);
+                        temppackage.isunlock=bool.Parse(packagefield.InnerText);
                     }
 
 
                 }
-                calculatetotalstars(temppacakge);
-                temppackageslist.Add(temppacakge);
+                calculatetotalstars(temppackage);
+                temppackageslist.Add(temppackage);
 
             }
         }
@@ -629,77 +629,77 @@ public class Database : MonoBehaviour
         string info = LoadFile(Database.path, "Edit.txt");
         levelDoc.LoadXml(info);
         packageslist = levelDoc.GetElementsByTagName("packages");
-        foreach (XmlNode package in packageslist)
+        foreach (XmlNode packagesnode in packageslist)
         {
-            XmlNodeList packagecontent = package.ChildNodes;
-            foreach (XmlNode position in packagecontent)
+            XmlNodeList packagenodes = packagesnode.ChildNodes;
+            foreach (XmlNode packagenode in packagenodes)
             {
-                Package temppacakge = new Package();
-                XmlNodeList poscontent = position.ChildNodes;
-                foreach (XmlNode positioncontent in poscontent)
+                Package temppackage = new Package();
+                XmlNodeList packagefields = packagenode.ChildNodes;
+                foreach (XmlNode packagefield in packagefields)
                 {
-                    if (positioncontent.Name == "level")
+                    if (packagefield.Name == "level")
                     {
                         Level templevel = new Level();
-                        XmlNodeList info1 = positioncontent.ChildNodes;
-                        foreach (XmlNode info11 in info1)
+                        XmlNodeList levelfields = packagefield.ChildNodes;
+                        foreach (XmlNode levelfield in levelfields)
                         {
-                            if (info11.Name == "levelnumber")
+                            if (levelfield.Name == "levelnumber")
                             {
-                                templevel.levelnumber = int.Parse(info11.InnerText);
+                                templevel.levelnumber = int.Parse(levelfield.InnerText);
                             }
-                            if (info11.Name == "stars")
+                            if (levelfield.Name == "stars")
                             {
-                                templevel.stars = int.Parse(info11.InnerText);
+                                templevel.stars = int.Parse(levelfield.InnerText);
                             }
-                            if (info11.Name == "target")
+                            if (levelfield.Name == "target")
                             {
-                                templevel.target = int.Parse(info11.InnerText);
+                                templevel.target = int.Parse(levelfield.InnerText);
                             }
-                            if (info11.Name == "best")
+                            if (levelfield.Name == "best")
                             {
-                                templevel.best = int.Parse(info11.InnerText);
+                                templevel.best = int.Parse(levelfield.InnerText);
                             }
-                            if (info11.Name == "isunlocked")
+                            if (levelfield.Name == "isunlocked")
                             {
-                                templevel.isunlock = bool.Parse(info11.InnerText);
+                                templevel.isunlock = bool.Parse(levelfield.InnerText);
                             }
-                            if (info11.Name == "placment")
+                            if (levelfield.Name == "placment")
                             {
-                                string[] rows1 = info11.InnerText.Split(':');
-                                int length1 = rows1.Length;
-                                templevel.setsize(length1);
-                                for (int i = 0; i < length1; i++)
+                                string[] rows = levelfield.InnerText.Split(':');
+                                int length = rows.Length;
+                                templevel.setsize(length);
+                                for (int i = 0; i < length; i++)
                                 {
-                                    string[] columns1 = rows1[i].Split('|');
-                                    for (int j = 0; j < length1; j++)
+                                    string[] columns = rows[i].Split('|');
+                                    for (int j = 0; j < length; j++)
                                     {
-                                        templevel.blockplacment[i, j] = columns1[j];
+                                        templevel.blockplacment[i, j] = columns[j];
                                     }
                                 }
                             }
 
 
                         }
-                        temppacakge.additem(templevel);
+                        temppackage.additem(templevel);
                     }
-                    if (positioncontent.Name == "totalstars")
+                    if (packagefield.Name == "totalstars")
                     {
-                        temppacakge.totalstars = int.Parse(positioncontent.InnerText);
+                        temppackage.totalstars = int.Parse(packagefield.InnerText);
                     }
-                    if (positioncontent.Name == "earnedstars")
+                    if (packagefield.Name == "earnedstars")
                     {
-                        temppacakge.earnedstars = int.Parse(positioncontent.InnerText);
+                        temppackage.earnedstars = int.Parse(packagefield.InnerText);
                     }
-                    if (positioncontent.Name == "isunlocked")
+                    if (packagefield.Name == "isunlocked")
                     {
-                        temppacakge.isunlock = bool.Parse(positioncontent.InnerText);
+                        temppackage.isunlock = bool.Parse(packagefield.InnerText);
                     }
 
 
                 }
-                calculatetotalstars(temppacakge);
-                packagearray.Add(temppacakge);
+                calculatetotalstars(temppackage);
+                packagearray.Add(temppackage);
 
             }
         }
