@@ -93,7 +93,7 @@ public class LevelManager : MonoBehaviour {
 			stars[i].SetActive(true);
 		}
 		
-		yield return new WaitForSeconds(00f);
+		yield return new WaitForSeconds(0f);
 	}
 
 

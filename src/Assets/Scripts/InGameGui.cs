@@ -37,7 +37,7 @@ public class InGameGui : MonoBehaviour {
 	IEnumerator unpause(){
 		pausepanel.GetComponent<Image>().enabled=false;
 		pausepanel.GetComponentInChildren<Animator>().SetTrigger("leave");
-		yield return new WaitForSeconds(2f/2f);
+		yield return new WaitForSeconds(1f);
 		pausepanel.GetComponent<Image>().enabled=true;
 		pausepanel.SetActive(false);
 	}

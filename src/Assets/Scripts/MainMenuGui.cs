@@ -66,7 +66,7 @@ public class MainMenuGui : MonoBehaviour {
         GameManager.clicksound();
         settingpanel.GetComponent<Image>().enabled=false;
         settingpanel.GetComponentInChildren<Animator>().SetTrigger("leave");
-		yield return new WaitForSeconds(2f/2f);
+		yield return new WaitForSeconds(1f);
         settingpanel.GetComponent<Image>().enabled=true;
         settingpanel.SetActive(false);
 	}

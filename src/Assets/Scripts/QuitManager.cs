@@ -87,7 +87,7 @@ public class QuitManager : MonoBehaviour {
 		GameManager.clicksound();
 		panel.GetComponent<Image>().enabled=false;
 		panel.GetComponentInChildren<Animator>().SetTrigger("leave");
-		yield return new WaitForSeconds(2f/2f);
+		yield return new WaitForSeconds(1f);
 		panel.GetComponent<Image>().enabled=true;
 		panel.SetActive(false);
 	}

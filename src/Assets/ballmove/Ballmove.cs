@@ -265,7 +265,7 @@ public class PackagenamePrinter : MonoBehaviour
     public Text titleText;
     void Start()
     {
-        titleText.text += "  " + (System.Convert.ToChar(LevelManager.currentpackage + 65)).ToString();
+        titleText.text += "  " + (char)('A' + LevelManager.currentpackage);
     }
 
 
