@@ -11,10 +11,9 @@ public class LevelButtonManager : MonoBehaviour {
 
 	public void setsettings(Level level){
 
-		Text lockedtext1 = lockedtext.GetComponent<Text> ();
 		string txt = level.levelnumber.ToString ();
 		unlocktext.GetComponent<Text> ().text = txt;
-		lockedtext1.text = txt;
+		lockedtext.GetComponent<Text> ().text = txt;
 
 		backgroundimage.sprite = level.isunlock ? unlockedsprite : lockedsprite;
 

@@ -39,7 +39,7 @@ public class gridsettings : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        autogridlayout.spacing = new Vector2(spacing.x, spacing.y);
+        autogridlayout.spacing = spacing;
         for (int i = 0; i < rows*rows; i++)
         {
             GameObject obj = Instantiate(image) as GameObject;
@@ -329,7 +329,7 @@ public class Ballmove : MonoBehaviour
             if (temp_distance < min_distance)
             {
                 min = waypoints[i];
-                min_distance = Vector3.Distance(transform.position, min.position);
+                min_distance = temp_distance;
             }
         }
         return min;
@@ -427,9 +427,7 @@ public class Database : MonoBehaviour
             return "error";
         }
 
-        StreamReader theReader = null;
-
-        theReader = File.OpenText(path + "//" + name);
+        StreamReader theReader = File.OpenText(path + "//" + name);
         string info = string.Empty;
         string temp;
         while ((temp = theReader.ReadLine()) != null)
@@ -444,9 +442,8 @@ public class Database : MonoBehaviour
     }
     public static void createORwriteConfigFile(string path, string name, string info)
     {
-        StreamWriter sw;
         FileInfo configfile = new FileInfo(path + "//" + name);
-        sw = configfile.CreateText();
+        StreamWriter sw = configfile.CreateText();
         sw.WriteLine(info);
         sw.Close();
         sw.Dispose();
@@ -704,7 +701,7 @@ public class Database : MonoBehaviour
             }
         }
 
-        PlayerPrefs.SetInt(Application.version.ToString(), 1);
+        PlayerPrefs.SetInt(Application.version, 1);
         appendupdateinfile(tempdata.text, path);
         if (packagearray.Count > 1)
         {
