@@ -75,17 +75,17 @@ public class LevelManager : MonoBehaviour {
 		levelcompletepanel.SetActive(true);
 		yield return new WaitForSeconds (0.3f);
 			int starrating = 0;
-		Level selectedlevle = PACKAGEARRAY[currentpackage].levelist[currentlevel];
-			if(GameManager.moves-selectedlevle.target<=0){
+		Level selectedlevel = PACKAGEARRAY[currentpackage].levelist[currentlevel];
+			if(GameManager.moves-selectedlevel.target<=0){
 						starrating= 3;
 			}
-			if(GameManager.moves-selectedlevle.target >0 && GameManager.moves-selectedlevle.target <= 2){
+			if(GameManager.moves-selectedlevel.target >0 && GameManager.moves-selectedlevel.target <= 2){
 						starrating = 2;
 				}
-			if(GameManager.moves-selectedlevle.target >2 && GameManager.moves-selectedlevle.target <= 5){
+			if(GameManager.moves-selectedlevel.target >2 && GameManager.moves-selectedlevel.target <= 5){
 						starrating = 1;
 				}
-			if(GameManager.moves-selectedlevle.target >5){
+			if(GameManager.moves-selectedlevel.target >5){
 						starrating = 0;	
 				}
 		for(int i = 0 ; i < starrating; i ++){

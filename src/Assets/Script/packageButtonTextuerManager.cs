@@ -24,9 +24,9 @@ public class packageButtonTextuerManager : MonoBehaviour {
 
 	public void updatetextuers(){
 		for(int i = 0 ; i < buttonslist.Count ;i ++){
-			int inumber = int.Parse(buttonslist[i].gameObject.name);
-			if(inumber < LevelManager.PACKAGEARRAY.Count){
-				Package package = LevelManager.PACKAGEARRAY[inumber];
+			int packageindex = int.Parse(buttonslist[i].gameObject.name);
+			if(packageindex < LevelManager.PACKAGEARRAY.Count){
+				Package package = LevelManager.PACKAGEARRAY[packageindex];
 				buttonslist[i].gameObject.GetComponent<packagebuttonmanager>().setsettings(package);
 			}
 		}

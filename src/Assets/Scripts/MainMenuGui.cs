@@ -29,9 +29,9 @@ public class MainMenuGui : MonoBehaviour {
 
 
 
-	void settrnspanel(GameObject p1,GameObject p2){
-		trnspanel.paneltoon=p1;
-		trnspanel.paneltooff=p2;
+	void settrnspanel(GameObject paneltoon,GameObject paneltooff){
+		trnspanel.paneltoon=paneltoon;
+		trnspanel.paneltooff=paneltooff;
 		trnspanel.gameObject.SetActive(true);
 	}
 

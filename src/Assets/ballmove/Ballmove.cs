@@ -354,9 +354,9 @@ public class ButtonTextuerManager : MonoBehaviour
             text.transform.parent.name = startingnumber.ToString();
             startingnumber++;
         }
-        foreach(Transform children in transform)
+        foreach(Transform child in transform)
         {
-            buttonslist.Add(children.GetComponent<LevelButtonManager>()) ;
+            buttonslist.Add(child.GetComponent<LevelButtonManager>()) ;
         }
     }
 
@@ -576,9 +576,9 @@ public class Database : MonoBehaviour
     public void updateDataBase()
     {
         string data = "<packages>\n";
-        foreach (Package p1 in packagearray)
+        foreach (Package package in packagearray)
         {
-            data += p1.toXML();
+            data += package.toXML();
 
         }
         data+= "</packages>";
@@ -589,9 +589,9 @@ public class Database : MonoBehaviour
     {
         if (LevelManager.PACKAGEARRAY != null && LevelManager.PACKAGEARRAY.Count>0)
         {
-            foreach (Package p1 in LevelManager.PACKAGEARRAY)
+            foreach (Package package in LevelManager.PACKAGEARRAY)
             {
-                calculatetotalstars(p1);
+                calculatetotalstars(package);
             }
             return;
         }
@@ -705,11 +705,11 @@ public class Database : MonoBehaviour
         appendupdateinfile(tempdata.text, path);
         if (packagearray.Count > 1)
         {
-            foreach (Package p1 in packagearray)
+            foreach (Package package in packagearray)
             {
-                if(p1.levelist.Count>0)
+                if(package.levelist.Count>0)
                 {
-                    p1.levelist[0].isunlock = true;
+                    package.levelist[0].isunlock = true;
                 }
                 
             }
@@ -717,9 +717,9 @@ public class Database : MonoBehaviour
 
 
         LevelManager.PACKAGEARRAY = packagearray;
-        foreach (Package p1 in LevelManager.PACKAGEARRAY)
+        foreach (Package package in LevelManager.PACKAGEARRAY)
         {
-            calculatetotalstars(p1);
+            calculatetotalstars(package);
         }
 
     }
@@ -780,10 +780,10 @@ public class Database : MonoBehaviour
     }
 
 
-    void settrnspanel(GameObject p1,GameObject p2)
+    void settrnspanel(GameObject paneltoon,GameObject paneltooff)
     {
-        trnspanel.paneltoon = p1;
-        trnspanel.paneltooff = p2;
+        trnspanel.paneltoon = paneltoon;
+        trnspanel.paneltooff = paneltooff;
         trnspanel.gameObject.SetActive(true);
         
     }
