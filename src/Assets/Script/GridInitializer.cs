@@ -293,7 +293,7 @@ public class GridInitializer : MonoBehaviour {
 				BlocksScript[i].GetComponent<Rigidbody2D>().AddTorque(Random.Range(-500,500));
 				BlocksScript[i].GetComponent<Rigidbody2D>().AddForce(Vector2.up * Random.Range(100,500) + Vector2.right*(Random.Range(-1,1) * Random.Range(-100,100)));
 
-				BlocksScript[i].transform.parent.transform.SetAsLastSibling();
+				BlocksScript[i].transform.parent.SetAsLastSibling();
 				BlocksScript[i].transform.parent = BlocksScript[i].transform.parent.parent.parent;
 				if(BlocksScript[i].GetComponent<AspectRatioFitter>()){
 					BlocksScript[i].GetComponent<AspectRatioFitter>().enabled = false;

@@ -137,7 +137,7 @@ public class NewBlock : MonoBehaviour {
 				foreach(GameObject otherlink in links){
 					float distance = Vector2.Distance(Thislink.transform.position,otherlink.transform.position);
 					if(distance < 0.2f){
-						GameObject linkedobject = (otherlink.transform.parent).gameObject;
+						GameObject linkedobject = otherlink.transform.parent.gameObject;
 						if(linkedobject != gameObject && !LinkedObjects.Contains(linkedobject)){
 							LinkedObjects.Add(linkedobject);
 						}

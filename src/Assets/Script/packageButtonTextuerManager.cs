@@ -12,7 +12,7 @@ public class packageButtonTextuerManager : MonoBehaviour {
 	void Awake () {
 		foreach(Transform t in transform){
 			buttonslist.Add(t.GetComponent<packagebuttonmanager>());
-			t.transform.name = startingnumber.ToString();
+			t.name = startingnumber.ToString();
 			startingnumber++;
 		}
 
@@ -27,7 +27,7 @@ public class packageButtonTextuerManager : MonoBehaviour {
 			int packageindex = int.Parse(buttonslist[i].gameObject.name);
 			if(packageindex < LevelManager.PACKAGEARRAY.Count){
 				Package package = LevelManager.PACKAGEARRAY[packageindex];
-				buttonslist[i].gameObject.GetComponent<packagebuttonmanager>().setsettings(package);
+				buttonslist[i].setsettings(package);
 			}
 		}
 	}

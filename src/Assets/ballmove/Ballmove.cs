@@ -376,17 +376,17 @@ public class ButtonTextuerManager : MonoBehaviour
             {
                 if (package.levelist[level - 1].isunlock)
                 {
-                    buttonslist[i].gameObject.GetComponent<LevelButtonManager>().setsettings(package.levelist[level - 1]);
+                    buttonslist[i].setsettings(package.levelist[level - 1]);
                     
                 }
                 else
                 {
-                    buttonslist[i].gameObject.GetComponent<LevelButtonManager>().setolocked();
+                    buttonslist[i].setolocked();
                 }
             }
             else
             {
-                buttonslist[i].gameObject.GetComponent<LevelButtonManager>().setolocked();
+                buttonslist[i].setolocked();
             }
         }
 
